@@ -37,6 +37,7 @@ public class PlayerMovement : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		instance = this;
+		source = GetComponent<AudioSource> ();
 		particles = transform.GetComponentInChildren<ParticleSystem> ();
 		// Caches the inspector rate before zeroing it so startParticles can restore it; a rate
 		// above zero marks the dash window.
