@@ -138,8 +138,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return gameObject.transform; } }
 
-		public string tag { get { return gameObject.tag; } }
-
 		public T GetComponent<T> ()
 		{
 			return gameObject.GetComponent<T> ();
