@@ -198,7 +198,7 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> held = new HashSet<KeyCode> (), down = new HashSet<KeyCode> ();
 
-		// The host's keys for the coming frame; a key is down in the first frame it is held, or in every frame of a fresh press
+		// The host's keys for the coming frame; a key is down in the first frame it is held, and all are down on a fresh press
 		public static void hold (KeyCode[] keys, bool freshPress)
 		{
 			down = new HashSet<KeyCode> (keys);
