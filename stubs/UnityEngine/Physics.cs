@@ -78,8 +78,11 @@ namespace UnityEngine
 			float b = m.x * direction.x + m.y * direction.y, c = m.x * m.x + m.y * m.y - worldRadius * worldRadius;
 			if (c <= 0.0f)
 				return 0.0f;
-			float t = -b - (float)Math.Sqrt (b * b - c);
-			return b * b - c < 0.0f || t < 0.0f || t > distance ? float.PositiveInfinity : t;
+			float disc = b * b - c;
+			if (disc < 0.0f)
+				return float.PositiveInfinity;
+			float t = -b - (float)Math.Sqrt (disc);
+			return t < 0.0f || t > distance ? float.PositiveInfinity : t;
 		}
 	}
 
