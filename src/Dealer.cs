@@ -37,9 +37,8 @@ public class Dealer : MonoBehaviour
 			Vector2 dif = trans.transform.position - PlayerMovement.instance.transform.position;
 			if (dif.magnitude > 40.0f) {
 				sufficientPoints.Add (trans.GetComponent<CopPoint> ());
-				// Weight is the dealer's own distance from the player, not the point's, so every
-				// eligible point gets the same weight.
-				distance.Add (((Vector2)(transform.position - PlayerMovement.instance.transform.position)).magnitude);
+				// Weight is the point's distance from the player
+				distance.Add (dif.magnitude);
 				totalDis += distance [distance.Count - 1];
 			}
 		}

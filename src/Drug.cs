@@ -27,8 +27,8 @@ public class Drug : MonoBehaviour
 			Vector2 dif = trans.transform.position - PlayerMovement.instance.transform.position;
 			if (dif.magnitude > 70.0f) {
 				sufficientPoints.Add (trans.GetComponent<CopPoint> ());
-				// Uses this drug's distance, so all eligible points are weighted the same.
-				distance.Add (((Vector2)(transform.position - PlayerMovement.instance.transform.position)).magnitude);
+				// Weight is the point's distance from the player
+				distance.Add (dif.magnitude);
 				totalDis += distance [distance.Count - 1];
 			}
 		}
