@@ -12,9 +12,8 @@ public class CreateObjectGrid : MonoBehaviour
 		// Spawn all children
 		for (int a = 0; a < xSize; a++) {
 			for (int b = 0; b < ySize; b++) {
-				// Rows go downward along -y from this object's position; z adds the object's own z
-				// to itself.
-				Instantiate (objectToCreate, transform.position + new Vector3 (a * separation, b * -1 * separation, transform.position.z), Quaternion.identity);
+				// Rows go downward along -y from this object's position, at its z
+				Instantiate (objectToCreate, transform.position + new Vector3 (a * separation, b * -1 * separation, 0), Quaternion.identity);
 			}
 		}
 	}
