@@ -133,8 +133,8 @@ public class PlayerMovement : MonoBehaviour {
 	}
 	void OnCollisionEnter2D (Collision2D other) {
 		if (other.gameObject.tag == "Cop") {
-			// A bribe costs 200; with less, the score board opens as a loss.
-			if (GameController.instance.money < 200) {
+			// A bribe costs bribePrice; with less, the score board opens as a loss.
+			if (GameController.instance.money < UpgradeController.instance.bribePrice) {
 				UpgradeController.instance.gameObject.SetActive(true);
 				UpgradeController.instance.loseScreen.SetActive(true);
 				UpgradeController.instance.winner = false;
@@ -143,7 +143,7 @@ public class PlayerMovement : MonoBehaviour {
 			}
 			else {
 				Instantiate(bribeObject, transform.position - new Vector3(0, -0.1f, 0), Quaternion.identity);
-				GameController.instance.money -=200;
+				GameController.instance.money -= UpgradeController.instance.bribePrice;
 				Destroy (other.gameObject);
 				source.PlayOneShot(bribeNoise);
 			}
