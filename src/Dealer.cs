@@ -59,6 +59,5 @@ public class Dealer : MonoBehaviour
 
 		//Move him there
 		transform.position = new Vector3 (targetPos.x, targetPos.y, transform.position.z);
-		;
 	}
 }

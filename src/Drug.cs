@@ -44,6 +44,5 @@ public class Drug : MonoBehaviour
 			index++;
 		}
 		transform.position = new Vector3 (targetPos.x, targetPos.y, transform.position.z);
-		;
 	}
 }
