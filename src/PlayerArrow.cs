@@ -21,8 +21,7 @@ public class PlayerArrow : MonoBehaviour
 
 		// Move around player
 		Vector3 targetPos = PlayerMovement.instance.transform.position + (Vector3)MathHelper.getVectorFromAngle (getAngle (), radius);
-		float orZ = transform.position.z;
-		targetPos.z = orZ;
+		targetPos.z = transform.position.z;
 		transform.position = targetPos;
 
 		// Hide if dealer is within orbit already
