@@ -217,7 +217,6 @@ public class CopMovement : MonoBehaviour
 				alertCooldown = alertTime; // Restart alert cooldown
 				visionCooldown = appearCooldown; // Reset player checker cooldown
 				rigidThing.velocity = Vector2.zero;
-				visionCooldown = appearCooldown;
 			}
 		} else {
 			// Any sighting during a chase restarts the full countdown for losing the player.
